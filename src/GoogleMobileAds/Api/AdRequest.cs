@@ -1,3 +1,6 @@
 namespace GoogleMobileAds.Api
 {
+    public class AdRequest
+    {
+    }
 }
