@@ -34,6 +34,7 @@ static class Program
 		{
 			case "click":
 			case "tap":
+			case "hold":
 			case "fall":
 				GameObject target = find(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
 				if(target == null)
@@ -42,6 +43,8 @@ static class Program
 					UIEventListener.Get(target).OnClick();
 				else if(words[0] == "tap")
 					tap(target);
+				else if(words[0] == "hold")
+					Host.Hold(Camera.main.WorldToScreenPoint(target.transform.position));
 				else
 					fall(target);
 				break;
@@ -122,6 +125,8 @@ static class Program
 			SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
 			if(renderer != null)
 				line += string.Format(CultureInfo.InvariantCulture, " sprite {0} at {1:0.##},{2:0.##} scale {3},{4}", renderer.sprite.name, go.transform.position.x, go.transform.position.y, go.transform.localScale.x, go.transform.localScale.y);
+			if(go.transform.eulerAngles.z != 0)
+				line += string.Format(CultureInfo.InvariantCulture, " rot {0:0.#}", go.transform.eulerAngles.z);
 			if(go.GetComponent<BoxCollider2D>() != null && go.GetComponent<BoxCollider2D>().enabled)
 				line += " box";
 			if(go.GetComponent<CircleCollider2D>() != null && go.GetComponent<CircleCollider2D>().enabled)

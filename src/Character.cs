@@ -72,7 +72,7 @@ public class Character : MonoBehaviour
 		{
 			if(touch.phase == TouchPhase.Began)
 			{
-				detectTouch();
+				detectTouch(touch);
 				if(mIsSelected)
 				{
 					onTouch(); 
@@ -145,11 +145,12 @@ public class Character : MonoBehaviour
 		mAnimator.Play();
 	}
 
-	private void detectTouch()
+	private void detectTouch(Touch touch)
 	{
+		mIsSelected = false;
 		RaycastHit2D rayCastHit = Physics2D.Raycast(new Vector2(0,0),Vector2.zero);
 
-		rayCastHit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position),Vector2.zero);
+		rayCastHit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position),Vector2.zero);
 
 		// A zero-length ray only reports a collider that overlaps the touch point.
 		if(rayCastHit.collider !=null && rayCastHit.collider.gameObject.Equals(gameObject) )

@@ -139,6 +139,8 @@ public class Controller : MonoBehaviour {
 			childPlatform.twToX = platform.twToX;
 			childPlatform.twToY = platform.twToY;
 			childPlatform.twDuration  = platform.twDuration;
+			childPlatform.twFromRotZ = platform.twFromRotZ;
+			childPlatform.twToRotZ = platform.twToRotZ;
 			childPlatform.scaleX = platform.scaleX;
 			childPlatform.scaleY = platform.scaleY;
 			childPlatform.applyData();
@@ -182,6 +184,7 @@ public class Controller : MonoBehaviour {
 			childCharacter.twDuration  = character.twDuration;
 			childCharacter.twFromRotZ = character.twFromRotZ;
 			childCharacter.twToRotZ = character.twToRotZ;
+			childCharacter.SHAPE = character.SHAPE;
 			childCharacter.applyData();
 
 			mActiveEnemies.Add(oChildObject);
@@ -340,6 +343,8 @@ public class Controller : MonoBehaviour {
 	private void onGameOver(bool isSuccess)
 	{
 		mIsGameOver = true;
+		CancelInvoke("startTimer");
+		CancelInvoke("startCountDown");
 		if(isSuccess)
 		{
 			mAdHelper.ShowInterstitial();
@@ -431,8 +436,8 @@ public class Controller : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Snapping the view pauses the clock and the sound. Filling it resumes them unless the game is
-	/// over or the player muted sound.
+	/// Snapping the view pauses the clock and the sound. Filling it resumes them, but not the clock
+	/// once the game is over or the last enemy is down, nor the sound if the player muted it.
 	/// </summary>
 	private void onSnapView()
 	{
@@ -447,7 +452,7 @@ public class Controller : MonoBehaviour {
 			mSoundMgr.unMute();
 		}
 
-		if(!mIsGameOver)
+		if(!mIsGameOver && mActiveEnemies.Count > 0)
 			InvokeRepeating("startTimer",1,0.5f);
 	}
 
@@ -465,7 +470,7 @@ public class Controller : MonoBehaviour {
 				mSoundMgr.unMute();
 			}
 			
-			if(!mIsGameOver)
+			if(!mIsGameOver && mActiveEnemies.Count > 0)
 				InvokeRepeating("startTimer",1,0.5f);
 		}
 	}

@@ -25,9 +25,9 @@ public class LevelManager : MonoBehaviour {
 		JSONNode  levelData = null;
 		for(int i=0;i < arrayOfLevels.Count;i++)
 		{
-			levelData = arrayOfLevels[i].AsObject;
-			if(levelData["id"].AsInt == levelNumber)
+			if(arrayOfLevels[i]["id"].AsInt == levelNumber)
 			{
+				levelData = arrayOfLevels[i].AsObject;
 				break;
 			}
 
@@ -97,6 +97,8 @@ public class LevelManager : MonoBehaviour {
 			platform.twToX = platformJson["twToX"].AsFloat;
 			platform.twToY = platformJson["twToY"].AsFloat;
 			platform.twDuration = platformJson["twDuration"].AsFloat;
+			platform.twToRotZ = platformJson["twToRotZ"].AsFloat;
+			platform.twFromRotZ = platformJson["twFromRotZ"].AsFloat;
 			platform.scaleX = platformJson["scaleX"].AsFloat;
 			platform.scaleY = platformJson["scaleY"].AsFloat;
 

@@ -101,6 +101,10 @@ public class GameTests
 		Assert.Contains("hinge box dynamic", game[1]);
 		Assert.Contains("hint_0", game[1]);
 		Assert.DoesNotContain("hint_0", game[2]);
+
+		string level2 = shows(play(allUnlocked(), "click Play", "click bg 2", "wait 0.5", "show")).Single();
+		Assert.Contains("enemy round sprite enemy0_round at 0.6,-0.4 scale 1,1 circle dynamic", level2);
+		Assert.Matches("plat sprite platform_1 at .* rot -", level2);
 	}
 
 	[Fact]
@@ -113,6 +117,11 @@ public class GameTests
 		// The second tap comes after the first show.
 		Assert.Contains("sound hero0_flip at volume 1", parts[1]);
 		Assert.Matches("hero round sprite hero0_roll_. at .* circle dynamic", parts[2]);
+
+		// A second finger flips only what it touches.
+		string game = shows(play(newDataDir(), OPEN_LEVEL_ONE, "hold hero", "tap enemy", "show")).Single();
+		Assert.Contains("hero square", game);
+		Assert.Contains("enemy round", game);
 	}
 
 	[Fact]

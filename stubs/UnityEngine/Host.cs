@@ -43,6 +43,7 @@ namespace UnityEngine
 		internal static List<Routine> sRoutines = new List<Routine>();
 		internal static int sFrame;
 		internal static string sNextScene;
+		static List<Touch> sHeld = new List<Touch>();
 		static Dictionary<string, Action> sScenes = new Dictionary<string, Action>();
 
 		public static bool quit { get; internal set; }
@@ -95,7 +96,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The key is down, or the touch is on the screen, for the next frame only.
+		/// The key is down, or the touch is on the screen, for the next frame only; fingers held
+		/// down come first in Input.touches.
 		/// </summary>
 		public static void Key(KeyCode key)
 		{
@@ -104,7 +106,18 @@ namespace UnityEngine
 
 		public static void Touch(TouchPhase phase, Vector2 position)
 		{
-			Input.touches = new Touch[] { new Touch { phase = phase, position = position } };
+			List<Touch> touches = new List<Touch>(sHeld);
+			touches.Add(new Touch { phase = phase, position = position });
+			Input.touches = touches.ToArray();
+		}
+
+		/// <summary>
+		/// A touch begins there and the finger then stays down for the rest of the run.
+		/// </summary>
+		public static void Hold(Vector2 position)
+		{
+			Touch(TouchPhase.Began, position);
+			sHeld.Add(new Touch { phase = TouchPhase.Stationary, position = position });
 		}
 
 		public static void Pause(bool isPaused)
@@ -154,7 +167,7 @@ namespace UnityEngine
 					routine.step();
 			}
 			Input.sKey = null;
-			Input.touches = new Touch[0];
+			Input.touches = sHeld.ToArray();
 			if(sNextScene != null)
 			{
 				foreach(GameObject root in GameObject.sRoots.ToArray())
@@ -202,6 +215,7 @@ namespace UnityEngine
 	public enum TouchPhase
 	{
 		Began,
+		Stationary,
 		Ended
 	}
 
