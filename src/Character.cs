@@ -96,12 +96,12 @@ public class Character : MonoBehaviour
 		mAnimator = gameObject.GetComponent<UI2DSpriteAnimation>();
 		mRigidBody = gameObject.GetComponent<Rigidbody2D>();
 
-		GameObject childObject = gameObject.transform.parent.transform.gameObject;
-		UIAnchor anchor = childObject.GetComponent<UIAnchor>();
-		anchor.container =  childObject.transform.parent.transform.gameObject;
+		GameObject parentObject = gameObject.transform.parent.gameObject;
+		UIAnchor anchor = parentObject.GetComponent<UIAnchor>();
+		anchor.container =  parentObject.transform.parent.gameObject;
 		anchor.relativeOffset.x = posX;
 		anchor.relativeOffset.y = posY;
-		childObject.transform.eulerAngles = new Vector3 (childObject.transform.eulerAngles.x, childObject.transform.eulerAngles.y, rotZ);
+		parentObject.transform.eulerAngles = new Vector3 (parentObject.transform.eulerAngles.x, parentObject.transform.eulerAngles.y, rotZ);
 	}
 
 	public void enableCollider()
@@ -148,9 +148,7 @@ public class Character : MonoBehaviour
 	private void detectTouch(Touch touch)
 	{
 		mIsSelected = false;
-		RaycastHit2D rayCastHit = Physics2D.Raycast(new Vector2(0,0),Vector2.zero);
-
-		rayCastHit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position),Vector2.zero);
+		RaycastHit2D rayCastHit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position),Vector2.zero);
 
 		// A zero-length ray only reports a collider that overlaps the touch point.
 		if(rayCastHit.collider !=null && rayCastHit.collider.gameObject.Equals(gameObject) )
