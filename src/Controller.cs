@@ -83,11 +83,11 @@ public class Controller : MonoBehaviour {
 		if(soundObj != null)
 		{
 			mSoundMgr = soundObj.GetComponent<SoundManager>();
-			int isGameBG = Utils.getBGAudio();
-			mSoundMgr.playBG(isGameBG) ;
+			int bgAudio = Utils.getBGAudio();
+			mSoundMgr.playBG(bgAudio) ;
 			// Stores the other value, so the background track alternates between 0 and 1 on each
 			// load of this scene.
-			Utils.setBGAudio(isGameBG == 0 ? 1: 0);
+			Utils.setBGAudio(bgAudio == 0 ? 1: 0);
 
 			bool isMuted = Utils.isSoudMuted();
 			if(isMuted)
@@ -284,13 +284,13 @@ public class Controller : MonoBehaviour {
 
 	public void onCharacterDown(GameObject obj,bool isEnemy)
 	{
-		Character chart = obj.GetComponent<Character>() ;
+		Character character = obj.GetComponent<Character>() ;
 		if(isEnemy)
 		{
 			// Enemies are matched by prefab ID on their "enemy" child. With duplicate IDs the
 			// first match is removed, but each fall still removes one entry, so the count still
 			// reaches zero.
-			GameObject enemy = mActiveEnemies.Find(p=>p.transform.FindChild("enemy").transform.gameObject.GetComponent<Character>().ID == chart.ID);
+			GameObject enemy = mActiveEnemies.Find(p=>p.transform.FindChild("enemy").GetComponent<Character>().ID == character.ID);
 			if(enemy != null)
 			{
 				mActiveEnemies.Remove(enemy);
