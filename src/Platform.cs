@@ -55,7 +55,7 @@ public class Platform : MonoBehaviour {
 		gameObject.SetActive(true);
 		
 		if(isClickable){
-			GameObject obj = gameObject.transform.FindChild("plat").transform.gameObject;
+			GameObject obj = gameObject.transform.FindChild("plat").gameObject;
 			// The handler is added, not replaced, so each applyData call adds one more click
 			// subscription.
 			UIEventListener.Get(obj).onClick += onDestroy;
