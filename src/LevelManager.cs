@@ -82,10 +82,10 @@ public class LevelManager : MonoBehaviour {
 	public List<Platform> getPlatformsInLevel(JSONNode levelJson)
 	{
 		List<Platform> platforms = new List<Platform>();
-		JSONArray charJson = levelJson["platforms"].AsArray;
-		for(int i=0;i < charJson.Count;i++)
+		JSONArray platformsJson = levelJson["platforms"].AsArray;
+		for(int i=0;i < platformsJson.Count;i++)
 		{
-			JSONNode platformJson = charJson[i].AsObject;
+			JSONNode platformJson = platformsJson[i].AsObject;
 			Platform platform = new Platform();
 			platform.ID = platformJson["id"].AsInt;
 			platform.posX = platformJson["posX"].AsFloat;
