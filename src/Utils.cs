@@ -93,9 +93,9 @@ public class Utils {
     }
     public static string readFromFile(string path){
         StreamReader reader = new StreamReader(path);
-        string mappingData =  reader.ReadToEnd();
+        string data =  reader.ReadToEnd();
         reader.Close();
-        return mappingData;
+        return data;
     }
 	
 	/// <summary>
